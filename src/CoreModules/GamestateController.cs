@@ -58,14 +58,22 @@ namespace H.Games.Slings.CoreModules
         /// </summary>
         private void OnChooseItem(CustomizationID identifier)
         {
+            var saveData = Core.Customisation.SaveData;
             if (identifier.categoryID == BACKGROUNDS_CATEGORY)
+            {
+                saveData.SetCurrentBackground(identifier.itemID);
                 OnBackgroundChanged.Invoke();
-
+            }
             else if (identifier.categoryID == BASKETS_CATEGORY)
+            {
+                saveData.SetCurrentBasket(identifier.itemID);
                 OnBasketChanged.Invoke();
-
+            }
             else if (identifier.categoryID == CATS_CATEGORY)
+            {
+                saveData.SetCurrentSkin(identifier.itemID);
                 OnSkinChanged.Invoke();
+            }
 
             else
                 throw new Exception($"Wrong category ({identifier.categoryID}) or item ID ({identifier.itemID}).");

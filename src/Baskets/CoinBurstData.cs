@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+namespace H.Games.Slings.Baskets
+{
+    /// <summary>
+    /// One ring of a star box burst: how many coins, over what angle, how far out.
+    /// </summary>
+    [Serializable]
+    public class CoinBurstData
+    {
+        [SerializeField] private int burstCount;
+        [SerializeField] private float burstAngle;
+        [SerializeField] private float burstRadius;
+
+        public int BurstCount { get => burstCount; }
+        public float BurstAngle { get => burstAngle; }
+        public float BurstRadius { get => burstRadius; }
+    }
+}

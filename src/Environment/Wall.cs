@@ -1,0 +1,28 @@
+using H.Games.Slings.CoreModules;
+using H.Games.Slings.Player;
+using UnityEngine;
+
+namespace H.Games.Slings.Environment
+{
+    public class Wall : MonoBehaviour
+    {
+        private void OnCollisionEnter2D(Collision2D collision)
+        {
+            if (collision.gameObject.GetComponent<Cat>())
+            {
+                Core.Audio.PlayWallBounce();
+                Core.ScoreController.AddBounce();
+            }
+        }
+
+        /// <summary>
+        /// Puts the wall level with the current basket.
+        /// </summary>
+        public void Refresh()
+        {
+            var position = transform.position;
+            position.y = Core.Game.CurrentBasket.transform.position.y;
+            transform.position = position;
+        }
+    }
+}

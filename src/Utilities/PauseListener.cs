@@ -1,0 +1,34 @@
+using HFramework.API;
+using System;
+using UnityEngine;
+
+namespace H.Games.Slings.Utilities
+{
+    /// <summary>
+    /// Relays the host's pause to the actions added.
+    /// </summary>
+    public class PauseListener : MonoBehaviour
+    {
+        private Action<bool> pauseActions;
+
+        private void Awake()
+        {
+            HApi.Gameplay.OnGamePaused += OnGamePaused;
+        }
+
+        public void AddPauseAction(Action<bool> action)
+        {
+            pauseActions += action;
+        }
+
+        private void OnGamePaused(bool isPaused)
+        {
+            pauseActions?.Invoke(isPaused);
+        }
+
+        private void OnDestroy()
+        {
+            HApi.Gameplay.OnGamePaused -= OnGamePaused;
+        }
+    }
+}
