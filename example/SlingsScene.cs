@@ -23,23 +23,19 @@ namespace H.Games.Slings.Example
 {
     public class SlingsScene
     {
-        public const float FRAME_TIME = 0.02f;
-        public const string USAGE = "commands: down X Y | move X Y | up X Y | land N | wall | rim | coin | fall | " +
-            "continue | pause on|off | item CATEGORY ID | wait SECONDS";
+        private const float FRAME_TIME = 0.02f;
 
         public GameObject Tutorial;
         public GameObject TutorialFirstStep;
         public SpriteRenderer Background;
         public AudioSource Purring;
         public BoxCollider2D DeadTrigger;
-        public PolygonCollider2D CameraArea;
         private BoxCollider2D catCollider;
         private InputController inputController;
 
         public SlingsScene(int width = 1080, int height = 1920)
         {
-            Screen.width = width;
-            Screen.height = height;
+            (Screen.width, Screen.height) = (width, height);
             HApi.Reset();
             Engine.Load(Build);
             Engine.Frame(FRAME_TIME);
@@ -47,19 +43,15 @@ namespace H.Games.Slings.Example
 
         private void Build()
         {
-            var camera = Make("Main Camera").AddComponent<Camera>();
-            camera.orthographicSize = CameraManager.DEFAULT_SIZE;
-            camera.transform.position = new Vector3(0.0f, 0.0f, -10.0f);
-            var cameraManager = Make("Camera Manager").AddComponent<CameraManager>();
-            Make("Virtual Camera", cameraManager.transform).AddComponent<CinemachineVirtualCamera>()
-                .m_Lens.OrthographicSize = CameraManager.DEFAULT_SIZE;
+            Make("Main Camera").AddComponent<Camera>().orthographicSize = CameraManager.DEFAULT_SIZE;
+            var lens = Make("Virtual Camera", Make("Camera Manager").AddComponent<CameraManager>().transform);
+            lens.AddComponent<CinemachineVirtualCamera>().m_Lens.OrthographicSize = CameraManager.DEFAULT_SIZE;
 
             var bounduary = Make("Bounduary").AddComponent<BounduaryController>();
-            CameraArea = Make("Camera Area", bounduary.transform).AddComponent<PolygonCollider2D>();
             DeadTrigger = Make("Dead Trigger", bounduary.transform).AddComponent<BoxCollider2D>();
             DeadTrigger.size = new Vector2(80.0f, 10.0f);
             DeadTrigger.gameObject.tag = Cat.DEAD_TRIGGER_TAG;
-            Set(bounduary, "camAreaTrigger", CameraArea, "deadTrigger", DeadTrigger);
+            Set(bounduary, "deadTrigger", DeadTrigger, "camAreaTrigger", Make("Camera Area", bounduary.transform).AddComponent<PolygonCollider2D>());
             foreach (var x in new[] { -28.125f, 28.125f })
             {
                 Make("Wall", bounduary.transform).AddComponent<Wall>().transform.position = new Vector3(x, 0.0f);
@@ -67,53 +59,46 @@ namespace H.Games.Slings.Example
 
             Background = Make("Background").AddComponent<SpriteRenderer>();
             Background.size = new Vector2(60.0f, 100.0f);
-            var backgroundController = Set(Background.gameObject.AddComponent<BackgroundController>(), "bgTile", Background);
-
             var cat = Make("Cat").AddComponent<Cat>();
             catCollider = cat.gameObject.AddComponent<BoxCollider2D>();
             Set(cat, "body", cat.gameObject.AddComponent<Rigidbody2D>(), "skin", cat.gameObject.AddComponent<SpriteRenderer>());
 
-            var basketPrefab = Make("Basket", null, true).AddComponent<Basket>();
-            basketPrefab.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
-            var rim = Make("Rim", basketPrefab.transform, true).AddComponent<BoxCollider2D>();
-            Set(basketPrefab, "skin", basketPrefab.gameObject.AddComponent<SpriteRenderer>(), "colliders", new List<Collider2D> { rim });
-            Object.Instantiate(basketPrefab, new Vector3(-10.0f, -30.0f), Quaternion.identity).isFirst = true;
-            Object.Instantiate(basketPrefab, new Vector3(10.0f, -5.0f), Quaternion.identity);
+            var basket = Make("Basket", null, true).AddComponent<Basket>();
+            var rim = Make("Rim", basket.transform, true).AddComponent<BoxCollider2D>();
+            Set(basket, "skin", basket.gameObject.AddComponent<SpriteRenderer>(), "colliders", new List<Collider2D> { rim });
+            Object.Instantiate(basket, new Vector3(-10.0f, -30.0f), Quaternion.identity).isFirst = true;
+            Object.Instantiate(basket, new Vector3(10.0f, -5.0f), Quaternion.identity);
 
             var core = Make("Core");
-            var audio = core.AddComponent<AudioController>();
-            var music = core.AddComponent<AudioSource>();
-            music.clip = Clip("music");
+            var (music, audio) = (core.AddComponent<AudioSource>(), core.AddComponent<AudioController>());
             Purring = core.AddComponent<AudioSource>();
-            Purring.clip = Clip("purring");
-            Set(audio, "background", music, "catPurring", Purring, "wallBounce", Clip("wall"),
-                "blockerBounce", Clip("blocker"), "boxBounce", Clip("rim"), "deathList", new List<AudioClip> { Clip("death") },
-                "jumpList", new List<AudioClip> { Clip("jump") }, "score", Clip("score"), "basketDunk", Clip("dunk"),
-                "higscore", Clip("highscore"), "minAudioVelocity", 5.0f);
-
+            (music.clip, Purring.clip) = (Clip("music"), Clip("purring"));
+            Set(audio, "background", music, "catPurring", Purring, "wallBounce", Clip("wall"), "blockerBounce", Clip("blocker"),
+                "boxBounce", Clip("rim"), "deathList", new List<AudioClip> { Clip("death") }, "jumpList", new List<AudioClip> { Clip("jump") },
+                "score", Clip("score"), "basketDunk", Clip("dunk"), "higscore", Clip("highscore"), "minAudioVelocity", 5.0f);
             Tutorial = Make("Tutorial");
             TutorialFirstStep = Make("Tutorial First Step", Tutorial.transform);
-            var ui = Set(core.AddComponent<UiController>(), "tutorial", Tutorial, "tutorialFirstStep", TutorialFirstStep);
-            var swipe = Set(core.AddComponent<SwipeController>(), "dotPrefab", Make("Dot", null, true));
             inputController = core.AddComponent<InputController>();
-            var basketSpawner = Set(core.AddComponent<BasketSpawner>(), "basketPrefab", basketPrefab, "coinPath",
-                new List<CoinPathElement> { PathElement(0.0f, 8.0f), PathElement(-4.0f, 12.0f), PathElement(4.0f, 12.0f) });
-            var coinSpawner = Set(core.AddComponent<CoinSpawner>(), "coinPrefab", Make("Coin", null, true).AddComponent<Coin>(),
-                "coinHeight", 8.0f, "burstsData", new List<CoinBurstData> { Burst(5, 180.0f, 10.0f), Burst(3, 90.0f, 5.0f) });
             core.AddComponent<GamestateController>();
-
+            var path = new[] { (0.0f, 8.0f), (-4.0f, 12.0f), (4.0f, 12.0f) }
+                .Select(p => Set(new CoinPathElement(), "localPosition", new Vector3(p.Item1, p.Item2))).ToList();
+            var bursts = new[] { (5, 180.0f, 10.0f), (3, 90.0f, 5.0f) }
+                .Select(b => Set(new CoinBurstData(), "burstCount", b.Item1, "burstAngle", b.Item2, "burstRadius", b.Item3)).ToList();
             var customisation = Set(ScriptableObject.CreateInstance<SlingsCustomisation>(), "saveData",
                 ScriptableObject.CreateInstance<SlingsSaveData>(), "backgrounds", Art(), "baskets", Art(), "skins", Art());
+
             Set(core.AddComponent<Core>(), "gameMaster", core.AddComponent<GameMaster>(), "player", cat,
-                "scoreController", core.AddComponent<ScoreController>(), "swipeController", swipe,
-                "inputController", inputController, "basketSpawner", basketSpawner, "coinSpawner", coinSpawner,
-                "bounduary", bounduary, "audioController", audio, "uiController", ui, "bgController", backgroundController,
-                "customAsset", customisation);
+                "scoreController", core.AddComponent<ScoreController>(), "inputController", inputController,
+                "swipeController", Set(core.AddComponent<SwipeController>(), "dotPrefab", Make("Dot", null, true)),
+                "basketSpawner", Set(core.AddComponent<BasketSpawner>(), "basketPrefab", basket, "coinPath", path),
+                "coinSpawner", Set(core.AddComponent<CoinSpawner>(), "coinPrefab", Make("Coin", null, true).AddComponent<Coin>(),
+                    "coinHeight", 8.0f, "burstsData", bursts),
+                "uiController", Set(core.AddComponent<UiController>(), "tutorial", Tutorial, "tutorialFirstStep", TutorialFirstStep),
+                "bgController", Set(Background.gameObject.AddComponent<BackgroundController>(), "bgTile", Background),
+                "bounduary", bounduary, "audioController", audio, "customAsset", customisation);
         }
 
-        /// <summary>
-        /// Runs one host event, then a frame, and returns the state line.
-        /// </summary>
+        // Runs one host event, then a frame, and returns the state line.
         public string Do(string command)
         {
             var words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -126,59 +111,37 @@ namespace H.Games.Slings.Example
                     // The host's pause screen takes touches while it is up.
                     if (!HApi.Gameplay.IsPaused) inputController.OnPointerDown(new PointerEventData());
                     break;
-                case "move":
-                    Input.Drag(Point(words));
-                    break;
-                case "up":
-                    Input.Release(Point(words));
-                    break;
-                case "land":
-                    Object.FindObjectsOfType<Basket>()[int.Parse(words[1]) - 1].gameObject.SendMessage("OnTriggerEnter2D", catCollider);
-                    break;
-                case "wall":
-                    Object.FindObjectOfType<Wall>().gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(cat));
-                    break;
-                case "rim":
-                    Core.Game.NextBasket.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(cat));
-                    break;
+                case "move": Input.Drag(Point(words)); break;
+                case "up": Input.Release(Point(words)); break;
+                case "land": Object.FindObjectsOfType<Basket>()[int.Parse(words[1]) - 1].gameObject.SendMessage("OnTriggerEnter2D", catCollider); break;
+                case "wall": Object.FindObjectOfType<Wall>().gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = cat }); break;
+                case "rim": Core.Game.NextBasket.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = cat }); break;
                 case "coin":
-                    Object.FindObjectsOfType<Coin>().OrderBy(c => Vector3.Distance(c.transform.position, cat.transform.position))
+                    Object.FindObjectsOfType<Coin>().OrderBy(c => (c.transform.position - cat.transform.position).magnitude)
                         .First().gameObject.SendMessage("OnTriggerEnter2D", catCollider);
                     break;
-                case "fall":
-                    cat.SendMessage("OnTriggerEnter2D", DeadTrigger);
-                    break;
-                case "continue":
-                    HApi.Gameplay.Continue();
-                    break;
-                case "pause":
-                    HApi.Gameplay.Pause(words[1] == "on");
-                    break;
-                case "item":
-                    HApi.Economy.ActivateItem(new CustomizationID { categoryID = words[1], itemID = words[2] });
-                    break;
+                case "fall": cat.SendMessage("OnTriggerEnter2D", DeadTrigger); break;
+                case "continue": HApi.Gameplay.Continue(); break;
+                case "pause": HApi.Gameplay.Pause(words[1] == "on"); break;
+                case "item": HApi.Economy.ActivateItem(new CustomizationID { categoryID = words[1], itemID = words[2] }); break;
                 case "wait":
                     for (float time = 0.0f; time < Number(words[1]); time += FRAME_TIME) Engine.Frame(FRAME_TIME);
                     break;
                 default:
-                    return USAGE;
+                    return "commands: down|move|up X Y, land N, wall, rim, coin, fall, continue, pause on|off, item CATEGORY ID, wait SECONDS";
             }
             Engine.Frame(FRAME_TIME);
             return State();
         }
 
-        /// <summary>
-        /// Score, best, soft currency, baskets and cat, tutorial, and the sounds started since the last line.
-        /// </summary>
+        // Score, best, soft currency, baskets, cat, tutorial, and the sounds started since the last line.
         public string State()
         {
             var cat = Core.Player;
-            var line = $"score {Core.ScoreController.CurrentScore} best {HApi.Gameplay.GetBestScore()} " +
-                $"soft {HApi.Economy.GetSoftCurrency()} baskets " +
-                string.Join(" ", Object.FindObjectsOfType<Basket>().Select(b => (Vector2)b.transform.position)) +
-                $" cat {(cat.gameObject.activeSelf ? (Vector2)cat.transform.position : "hidden")}" +
-                $"{(cat.isBallThrown ? " thrown" : "")} tutorial {(Tutorial.activeSelf ? "on" : "off")} " +
-                $"sounds [{string.Join(" ", AudioSource.Started)}]";
+            var line = $"score {Core.ScoreController.CurrentScore} best {HApi.Gameplay.GetBestScore()} soft {HApi.Economy.GetSoftCurrency()}" +
+                $" baskets {string.Join(" ", Object.FindObjectsOfType<Basket>().Select(b => (Vector2)b.transform.position))}" +
+                $" cat {(cat.gameObject.activeSelf ? (Vector2)cat.transform.position : "hidden")}{(cat.isBallThrown ? " thrown" : "")}" +
+                $" tutorial {(Tutorial.activeSelf ? "on" : "off")} sounds [{string.Join(" ", AudioSource.Started)}]";
             AudioSource.Started.Clear();
             return line;
         }
@@ -190,21 +153,13 @@ namespace H.Games.Slings.Example
             return gameObject;
         }
 
-        /// <summary>
-        /// Fills serialized fields, as the engine does when it loads the scene.
-        /// </summary>
+        // Fills serialized fields, as the engine does when it loads the scene.
         private static T Set<T>(T target, params object[] namesAndValues)
         {
             for (int i = 0; i < namesAndValues.Length; i += 2)
             {
-                var type = target.GetType();
-                FieldInfo field;
-                while ((field = type.GetField((string)namesAndValues[i], BindingFlags.Instance |
-                    BindingFlags.Public | BindingFlags.NonPublic)) == null)
-                {
-                    type = type.BaseType;
-                }
-                field.SetValue(target, namesAndValues[i + 1]);
+                target.GetType().GetField((string)namesAndValues[i], BindingFlags.Instance | BindingFlags.Public |
+                    BindingFlags.NonPublic).SetValue(target, namesAndValues[i + 1]);
             }
             return target;
         }
@@ -212,11 +167,6 @@ namespace H.Games.Slings.Example
         private static AudioClip Clip(string name) => new AudioClip { name = name };
 
         private static List<Sprite> Art() => new[] { "1", "2", "3" }.Select(id => new Sprite { name = id }).ToList();
-
-        private static CoinPathElement PathElement(float x, float y) => Set(new CoinPathElement(), "localPosition", new Vector3(x, y));
-
-        private static CoinBurstData Burst(int count, float angle, float radius) =>
-            Set(new CoinBurstData(), "burstCount", count, "burstAngle", angle, "burstRadius", radius);
 
         private static Vector2 Point(string[] words) => new Vector2(Number(words[1]), Number(words[2]));
 

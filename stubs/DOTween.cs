@@ -9,24 +9,18 @@ namespace DG.Tweening
 
     public class Tween
     {
-        internal float delay;
-        internal float duration;
-        internal float elapsed;
+        internal float delay, duration, elapsed;
         internal Action<float> apply;
         internal TweenCallback onComplete;
-    }
-
-    public class Tweener : Tween
-    {
     }
 
     public static class DOTween
     {
         internal static readonly List<Tween> tweens = new List<Tween>();
 
-        internal static Tweener Add(float duration, Action<float> apply)
+        internal static Tween Add(float duration, Action<float> apply)
         {
-            var tween = new Tweener { duration = duration, apply = apply };
+            var tween = new Tween { duration = duration, apply = apply };
             tweens.Add(tween);
             return tween;
         }
@@ -48,28 +42,25 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
+        public static Tween DOMove(this Transform target, Vector3 endValue, float duration)
         {
             var start = target.position;
-            return DOTween.Add(duration, progress => target.position = Vector3.Lerp(start, endValue, progress));
+            return DOTween.Add(duration, progress => target.position = start + (endValue - start) * progress);
         }
 
-        public static Tweener DOFade(this AudioSource target, float endValue, float duration)
+        public static Tween DOFade(this AudioSource target, float endValue, float duration)
         {
             var start = target.volume;
             return DOTween.Add(duration, progress => target.volume = start + (endValue - start) * progress);
         }
-    }
 
-    public static class TweenSettingsExtensions
-    {
-        public static T SetDelay<T>(this T tween, float delay) where T : Tween
+        public static Tween SetDelay(this Tween tween, float delay)
         {
             tween.delay = delay;
             return tween;
         }
 
-        public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween
+        public static Tween OnComplete(this Tween tween, TweenCallback action)
         {
             tween.onComplete = action;
             return tween;

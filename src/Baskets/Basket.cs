@@ -8,15 +8,14 @@ using UnityEngine;
 namespace H.Games.Slings.Baskets
 {
     /// <summary>
-    /// Catches the thrown cat in its trigger and holds the coins spawned for it. A moving basket
-    /// goes back and forth within its range.
+    /// Catches the thrown cat and holds its coins; a moving basket goes back and forth in its range.
     /// </summary>
     public class Basket : MonoBehaviour
     {
         public bool isFirst;
 
         [SerializeField] private SpriteRenderer skin;
-        [SerializeField] private List<Collider2D> colliders = new List<Collider2D>();
+        [SerializeField] private List<Collider2D> colliders;
 
         private readonly List<Coin> coins = new List<Coin>();
         private bool isStarBox;
@@ -77,9 +76,6 @@ namespace H.Games.Slings.Baskets
             coins.AddRange(newCoins);
         }
 
-        /// <summary>
-        /// Removes the basket with its uncollected coins.
-        /// </summary>
         public void Drop()
         {
             coins.ForEach(coin => { if (coin) Destroy(coin.gameObject); });

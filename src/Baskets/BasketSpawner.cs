@@ -6,13 +6,12 @@ using UnityEngine;
 namespace H.Games.Slings.Baskets
 {
     /// <summary>
-    /// Spawns each next basket above the current one, on the other side, with its speed and
-    /// content drawn from the difficulty settings.
+    /// Spawns each next basket above the current one, on the other side, by the difficulty settings.
     /// </summary>
     public class BasketSpawner : MonoBehaviour
     {
         [SerializeField] private Basket basketPrefab;
-        [SerializeField] private List<CoinPathElement> coinPath = new List<CoinPathElement>();
+        [SerializeField] private List<CoinPathElement> coinPath;
 
         public Basket SpawnNext()
         {

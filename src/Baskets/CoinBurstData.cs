@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace H.Games.Slings.Baskets
 {
-    /// <summary>
-    /// One ring of a star box burst: how many coins, over what angle, how far out.
-    /// </summary>
     [Serializable]
     public class CoinBurstData
     {

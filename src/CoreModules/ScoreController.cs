@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace H.Games.Slings.CoreModules
 {
-    /// <summary>
-    /// Each basket scores one plus the wall bounces since the last basket.
-    /// </summary>
     public class ScoreController : MonoBehaviour
     {
         private int currentScore;

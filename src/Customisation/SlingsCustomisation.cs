@@ -11,9 +11,9 @@ namespace H.Games.Slings.Customisation
     public class SlingsCustomisation : ScriptableObject
     {
         [SerializeField] private SlingsSaveData saveData;
-        [SerializeField] private List<Sprite> backgrounds = new List<Sprite>();
-        [SerializeField] private List<Sprite> baskets = new List<Sprite>();
-        [SerializeField] private List<Sprite> skins = new List<Sprite>();
+        [SerializeField] private List<Sprite> backgrounds;
+        [SerializeField] private List<Sprite> baskets;
+        [SerializeField] private List<Sprite> skins;
 
         public SlingsSaveData SaveData { get => saveData; }
         public Sprite CurrentBackground => backgrounds.Find(s => s.name == saveData.GetCurrentBackground);

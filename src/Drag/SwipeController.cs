@@ -5,8 +5,7 @@ using UnityEngine;
 namespace H.Games.Slings.Drag
 {
     /// <summary>
-    /// Pulling back aims the current basket and shows the trajectory; release throws the cat
-    /// against the pull.
+    /// Pulling back aims the basket and shows the trajectory; release throws against the pull.
     /// </summary>
     public class SwipeController : MonoBehaviour
     {
@@ -28,7 +27,7 @@ namespace H.Games.Slings.Drag
 
         public void UpdateDrag(Vector3 position)
         {
-            if (!isDragging || Core.Player.isBallThrown) return;
+            if (!isDragging) return;
 
             var pull = startPosition - position;
             Core.Game.CurrentBasket.transform.rotation =
@@ -38,7 +37,7 @@ namespace H.Games.Slings.Drag
 
         public void EndDrag(Vector3 position)
         {
-            if (!isDragging || Core.Player.isBallThrown) return;
+            if (!isDragging) return;
 
             isDragging = false;
             dots.ForEach(dot => dot.SetActive(false));
@@ -52,9 +51,6 @@ namespace H.Games.Slings.Drag
             Core.Audio.PlayJump();
         }
 
-        /// <summary>
-        /// Places each dot where the cat would be after its time step, under gravity.
-        /// </summary>
         private void ShowTrajectory(Vector2 velocity)
         {
             var difficulty = Core.Difficulty;

@@ -15,9 +15,6 @@ namespace H.Games.Slings.Environment
             }
         }
 
-        /// <summary>
-        /// Puts the wall level with the current basket.
-        /// </summary>
         public void Refresh()
         {
             var position = transform.position;

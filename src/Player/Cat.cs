@@ -26,7 +26,7 @@ namespace H.Games.Slings.Player
         }
 
         /// <summary>
-        /// Seats the cat, shown and still, in the basket; it moves with the basket until thrown.
+        /// Seats the cat, shown and still, in the basket, which carries it until it is thrown.
         /// </summary>
         public void SetBasketAndReset(Transform basket)
         {

@@ -4,9 +4,6 @@ using UnityEngine;
 
 namespace H.Games.Slings.Utilities
 {
-    /// <summary>
-    /// Relays the host's pause to the actions added.
-    /// </summary>
     public class PauseListener : MonoBehaviour
     {
         private Action<bool> pauseActions;
@@ -24,11 +21,6 @@ namespace H.Games.Slings.Utilities
         private void OnGamePaused(bool isPaused)
         {
             pauseActions?.Invoke(isPaused);
-        }
-
-        private void OnDestroy()
-        {
-            HApi.Gameplay.OnGamePaused -= OnGamePaused;
         }
     }
 }
