@@ -75,17 +75,20 @@ namespace H.Games.Slings.Tests
         public void BouncesSoundAboveTheMinimumVelocityAndAddToTheNextScore()
         {
             Assert.EndsWith("[music purring]", Run("rim"));
-            Assert.Matches(@"sounds \[wall\]\n.*sounds \[rim\]\nscore 2 ", Run(THROW + "wall|rim|land 2"));
+            Assert.Matches(@"sounds \[wall\]\n.*sounds \[rim\]\nscore 2 (.|\n)*\nscore 3 [^\n]*$", Run(THROW + "wall|rim|land 2|" + THROW + "land 2"));
         }
 
         [Fact]
         public void BasketsMoveOnlyWithinASpeedTier()
         {
             for (int i = 0; i < 5; i++) Run(THROW + "land 2");
-            var still = Run("wait 1|wait 1").Split('\n');
-            var moving = Run(THROW + "land 2|wait 1").Split('\n').TakeLast(2).ToArray();
-            Assert.Equal(still[0][..60], still[1][..60]);
-            Assert.NotEqual(moving[0][..60], moving[1][..60]);
+            var still = Core.Game.NextBasket.transform.position;
+            Run("wait 1");
+            Assert.Equal(still, Core.Game.NextBasket.transform.position);
+            Run(THROW + "land 2");
+            var moving = Core.Game.NextBasket.transform.position;
+            Run("wait 1");
+            Assert.NotEqual(moving, Core.Game.NextBasket.transform.position);
         }
 
         [Fact]
