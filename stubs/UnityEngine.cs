@@ -328,6 +328,7 @@ namespace UnityEngine
 
         public static bool multiTouchEnabled;
         public static Touch[] touches => held || GetMouseButtonUp(0) ? new[] { new Touch { position = position } } : new Touch[0];
+        public static Vector3 mousePosition => position;
 
         public static bool GetMouseButtonDown(int button) => downFrame == Time.frameCount;
         public static bool GetMouseButton(int button) => held;

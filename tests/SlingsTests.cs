@@ -36,7 +36,7 @@ namespace H.Games.Slings.Tests
         public void FirstTouchStartsTheRunAndFadesThePurring()
         {
             Run("down 540 800|wait 1");
-            Assert.True(Core.Instance.isGameplayStarted && !scene.Purring.isPlaying);
+            Assert.True(Core.Instance.isGameplayStarted && !scene.Purring.isPlaying && scene.Purring.volume == 1.0f);
         }
 
         [Fact]

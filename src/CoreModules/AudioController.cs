@@ -44,9 +44,9 @@ namespace H.Games.Slings.CoreModules
 
         public void StopPurring()
         {
-            // Fades over half a second before stopping; the source volume stays at zero
-            // afterwards, so playing again is silent unless volume is restored.
-            catPurring.DOFade(0.0f, 0.5f).OnComplete(() => catPurring.Stop());
+            // Fades over half a second before stopping, then restores the volume for the next play.
+            var volume = catPurring.volume;
+            catPurring.DOFade(0.0f, 0.5f).OnComplete(() => { catPurring.Stop(); catPurring.volume = volume; });
         }
 
         public void PlayWallBounce()

@@ -91,9 +91,8 @@ namespace Games.Slings.CoreModules
 
         private static Vector3 GetInputPosition()
         {
-            // Reads the first touch only, so this throws when there are no touches, as with mouse
-            // input in the editor.
-            return Input.touches[0].position;
+            // The first touch, or the mouse where there are no touches, as in the editor.
+            return Input.touches.Length > 0 ? (Vector3)Input.touches[0].position : Input.mousePosition;
         }
 
         public void Unlock()
