@@ -92,7 +92,8 @@ namespace Games.Slings.CoreModules
         private static Vector3 GetInputPosition()
         {
             // The first touch, or the mouse where there are no touches, as in the editor.
-            return Input.touches.Length > 0 ? (Vector3)Input.touches[0].position : Input.mousePosition;
+            var touches = Input.touches;
+            return touches.Length > 0 ? (Vector3)touches[0].position : Input.mousePosition;
         }
 
         public void Unlock()
