@@ -39,8 +39,7 @@ namespace H.Games.Slings.CoreModules
 
         public bool TryConsumeSoftCurrency(int amount)
         {
-            var result = HApi.Economy.TryRemoveSoftCurrency(amount);
-            return result;
+            return HApi.Economy.TryRemoveSoftCurrency(amount);
         }
 
         public bool IsBestScore(long score)
