@@ -21,7 +21,7 @@ namespace H.Games.Slings.CoreModules
         [SerializeField] private SwipeController swipeController;
         [SerializeField] private global::Games.Slings.CoreModules.InputController inputController;
         [SerializeField] private BasketSpawner basketSpawner;
-        [SerializeField] private Baskets.CoinSpawner coinSpawner;
+        [SerializeField] private CoinSpawner coinSpawner;
         [SerializeField] private BounduaryController bounduary;
         [SerializeField] private AudioController audioController;
         [SerializeField] private UiController uiController;
