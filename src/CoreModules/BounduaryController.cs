@@ -29,7 +29,7 @@ namespace H.Games.Slings.CoreModules
         /// Shifts by how far the orthographic size exceeds the 50-unit default, set earlier by
         /// CameraManager for narrow screens.
         /// </summary>
-        private Vector3 CameraSizeOffset => new Vector2(0, Camera.main.orthographicSize - 50.0f);
+        private Vector3 CameraSizeOffset => new Vector2(0, Camera.main.orthographicSize - CameraManager.DEFAULT_SIZE);
 
         private void Start()
         {
