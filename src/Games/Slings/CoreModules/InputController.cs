@@ -93,7 +93,7 @@ namespace Games.Slings.CoreModules
         {
             // The first touch, or the mouse where there are no touches, as in the editor.
             var touches = Input.touches;
-            return touches.Length > 0 ? (Vector3)touches[0].position : Input.mousePosition;
+            return touches.Length > 0 ? touches[0].position : Input.mousePosition;
         }
 
         public void Unlock()
